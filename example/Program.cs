@@ -39,7 +39,7 @@ for (var tick = 0; tick < days * 60000; tick++)
 foreach (var pawn in pawns)
 {
     Console.WriteLine();
-    Console.WriteLine(pawn.LabelCap);
+    Console.WriteLine(pawn.def.LabelCap);
     var req = StatRequest.For(pawn);
     foreach (var stat in DefDatabase<StatDef>.AllDefs.Where(s => s.Worker.ShouldShowFor(req)))
     {
@@ -62,7 +62,7 @@ Console.WriteLine("Animals" + (sort == null ? "" : ", sorted by " + sort));
 Console.WriteLine(("".PadRight(12) + string.Concat(columns.Select(c => "|" + c.LabelCap.PadRight(c.width)))).TrimEnd());
 foreach (var pawn in pawns)
 {
-    var line = pawn.LabelCap.PadRight(12);
+    var line = pawn.def.LabelCap.PadRight(12);
     var tips = new List<string>();
     foreach (var column in columns)
     {

@@ -112,8 +112,6 @@ namespace Verse
     public class Thing
     {
         public ThingDef def;
-
-        public string LabelCap => def.LabelCap;
     }
 
     public class ThingWithComps : Thing
@@ -165,7 +163,7 @@ namespace Verse
             var patches = new List<XmlDocument>();
             foreach (var folder in folders)
             {
-                ModsConfig.active.Add(Load(Path.Combine(folder, "About", "About.xml")).SelectSingleNode("ModMetaData/packageId").InnerText);
+                ModsConfig.active.Add(Load(Path.Combine(folder, "About/About.xml")).SelectSingleNode("ModMetaData/packageId").InnerText);
                 assemblies.AddRange(Files(folder, "Assemblies", "*.dll").Select(Assembly.LoadFrom));
                 foreach (var file in Files(folder, "Defs", "*.xml"))
                 {
@@ -175,7 +173,7 @@ namespace Verse
                     }
                 }
                 patches.AddRange(Files(folder, "Patches", "*.xml").Select(Load));
-                foreach (var file in Files(Path.Combine(folder, "Languages", "English"), "Keyed", "*.xml"))
+                foreach (var file in Files(folder, "Languages/English/Keyed", "*.xml"))
                 {
                     foreach (XmlNode node in Load(file).SelectNodes("LanguageData/*"))
                     {
@@ -200,10 +198,7 @@ namespace Verse
             var nodes = combined.SelectNodes("Defs/*").Cast<XmlElement>().ToList();
             var added = nodes.Select(node => (Def)Activator.CreateInstance(TypeNamed(node.Name))).ToList();
             defs.AddRange(added);
-            for (var i = 0; i < nodes.Count; i++)
-            {
-                added[i].defName = nodes[i]["defName"].InnerText;
-            }
+            for (var i = 0; i < nodes.Count; i++) added[i].defName = nodes[i]["defName"].InnerText;
             for (var i = 0; i < nodes.Count; i++)
             {
                 Fill(added[i], nodes[i]);

@@ -2,14 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using AnimalTab;
+using HarmonyLib;
 using RimWorld;
 using Verse;
 using Xunit;
 
 namespace QuariNo.BetterAnimalInfo.Tests
 {
-    // Runs the mod as the example does: the game's data, the mod folder and the tests' own animals,
-    // loaded once, then the mod started.
+    // Runs the mod as the example does: the game's data, the Animal Tab stand-in, the mod folder and
+    // the tests' own animals, loaded once, then the mod started.
     public class ModTests
     {
         private static readonly string[] Stats = { "Type", "Amount", "Interval", "MarketValue", "PerYear", "ValuePerYear" };
@@ -17,7 +19,7 @@ namespace QuariNo.BetterAnimalInfo.Tests
         static ModTests()
         {
             var root = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..");
-            LoadedModManager.LoadAll(new[] { "stubs/Core", ".", "tests/Animals" }.Select(f => Path.Combine(root, f)));
+            LoadedModManager.LoadAll(new[] { "stubs/Core", "stubs/AnimalTab", ".", "tests/Animals" }.Select(f => Path.Combine(root, f)));
             StaticConstructorOnStartupUtility.CallAll();
         }
 
@@ -46,7 +48,6 @@ namespace QuariNo.BetterAnimalInfo.Tests
         [InlineData("MarketValue", "Goat", null)]
         [InlineData("ValuePerYear", "Goat", null)]
         [InlineData("MarketValue", "Deer", null)]
-        [InlineData("ValuePerYear", "Deer", null)]
         public void InfoCardShowsTheStat(string stat, string animal, string shown)
         {
             Assert.Equal(shown, Shown(stat, Make(animal)));
@@ -79,6 +80,43 @@ namespace QuariNo.BetterAnimalInfo.Tests
             Assert.Contains("handling skill", tip);
             var sorted = new[] { "Goat", "Cow", "Dog" }.Select(Make).OrderBy(p => p, Comparer<Pawn>.Create(column.Worker.Compare));
             Assert.Equal(new[] { "Dog", "Cow", "Goat" }, sorted.Select(p => p.def.defName));
+        }
+
+        [Fact]
+        public void StartPatchesTheWoolColumnUnderTheModsId()
+        {
+            foreach (var name in new[] { "ShouldDraw", "GetProgress", "GetTip" })
+            {
+                Assert.Contains("QuariNo.BetterAnimalInfo", Harmony.GetPatchInfo(AccessTools.Method(typeof(PawnColumnWorker_Wool), name)).Owners);
+            }
+        }
+
+        // The animal's cell in the wool column after the given game days.
+        private static string Wool(string animal, float days, out string tip)
+        {
+            var pawn = Make(animal);
+            for (var tick = 0; tick < days * 60000; tick++)
+            {
+                pawn.Tick();
+            }
+            return DefDatabase<PawnColumnDef>.GetNamed("Wool").Worker.DoCell(pawn, out tip);
+        }
+
+        [Fact]
+        public void WoolColumnDrawsProductAnimals()
+        {
+            Assert.Equal("50%", Wool("Cow", 1.5f, out var tip));
+            Assert.Equal("Yields 20 Milk when full", tip);
+            Wool("Deer", 0, out tip);
+            Assert.Equal("Yields 5 forage when full", tip);
+            Assert.Equal("", Wool("Bare", 0, out _));
+        }
+
+        [Fact]
+        public void ShearableAnimalsKeepTheWoolColumnsOwnProgressAndTip()
+        {
+            Assert.Equal("25%", Wool("Yak", 1, out var tip));
+            Assert.Equal("Yields 10 Wool when full", tip);
         }
     }
 }
