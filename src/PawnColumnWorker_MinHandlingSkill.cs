@@ -17,11 +17,11 @@ namespace QuariNo.BetterAnimalInfo
       protected override string GetTextFor(Pawn pawn) {
          // Zero means no handling requirement and is shown as a dash. Compare still sorts by the
          // raw number, so those rows sort as lowest.
-         var num = TrainableUtility.MinimumHandlingSkill(pawn);
-         if (num == 0) {
+         var skill = TrainableUtility.MinimumHandlingSkill(pawn);
+         if (skill == 0) {
             return "-";
          } else {
-            return num.ToString();
+            return skill.ToString();
          }
       }
 
