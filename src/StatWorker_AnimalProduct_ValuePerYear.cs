@@ -43,10 +43,10 @@ namespace QuariNo.BetterAnimalInfo
                 if (comp != null && comp.Props.resourceDef != null && comp.Props.gatheringIntervalDays > 0)
                 {
                     // This is the price of one whole gathering, not of a single item.
-                    float pricePerItem = comp.Props.resourceDef.BaseMarketValue * comp.Props.resourceAmount;
+                    float pricePerGathering = comp.Props.resourceDef.BaseMarketValue * comp.Props.resourceAmount;
                     // For example, a base value of 3 × an amount of 20 = 60 per gathering; 60 × 60
                     // / 3 days = 1200 per year.
-                    val = pricePerItem * 60f / comp.Props.gatheringIntervalDays;
+                    val = pricePerGathering * 60f / comp.Props.gatheringIntervalDays;
                 }
             }
         }
